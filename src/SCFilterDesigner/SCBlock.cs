@@ -134,7 +134,7 @@ namespace SCFilterDesigner {
 			// calculate discrete filter coefficients
 			double[] copy = new double[7];
 			x.CopyTo(copy,0);
-			xDig = (approximation == ApproxMethod.BilinearTransform) ?
+			xDig = (approximation == ApproxMethod.Bilinear) ?
 				FilterMath.BilinearApproximation(copy,fc,fs) :
 				FilterMath.EulerApproximation(copy,fc,fs);
 		}
@@ -143,7 +143,7 @@ namespace SCFilterDesigner {
 			// calculate discrete filter coefficients
 			double[] copy = new double[7];
 			x.CopyTo(copy,0);
-			xDig = (approximation == ApproxMethod.BilinearTransform) ?
+			xDig = (approximation == ApproxMethod.Bilinear) ?
 				FilterMath.BilinearApproximation(copy,f,fs) :
 				FilterMath.EulerApproximation(copy,fc,fs);
 		}

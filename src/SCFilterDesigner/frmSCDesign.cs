@@ -137,6 +137,7 @@ namespace SCFilterDesigner
             }
             else
                 lbStageList.Items[lbStageList.SelectedIndex]=new SC2ndOrder(block, block.Fs, "500f",1.0);
+            InvokeChangeEvent();
         }
 
         private void cms_Opening(object sender, CancelEventArgs e)

@@ -91,6 +91,18 @@ namespace SCFilterDesigner
         }
 
         /// <summary>
+        /// Subscribes a handler to every message type whose flag is set.
+        /// </summary>
+        /// <param name="handler">The handler that receives the events.</param>
+        /// <param name="validFilters">A flag for every message type (see GetValidFilterList).</param>
+        public static void SignIn(GlobalEventHandler handler, bool[] validFilters)
+        {
+            for (int i = 0; i < MsgTypeCount; i++)
+                if (validFilters[i])
+                    eventList[i] += handler;
+        }
+
+        /// <summary>
         /// Gets the list of events.
         /// </summary>
         /// <param name="initValue">The initial state of the list.</param>
