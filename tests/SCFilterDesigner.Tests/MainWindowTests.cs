@@ -138,7 +138,10 @@ namespace SCFilterDesigner.Tests
             using (frmMain main = Ui.StartMain())
             {
                 Ui.Design(main, FilterType.LowPass, FilterCoeffType.Butterworth, 4, "1k", "20k");
-                Ui.Get<frmPlot>(main, "plot").RenderAndDraw(file);
+                frmPlot plot = Ui.Get<frmPlot>(main, "plot");
+                plot.RenderAndDraw(file);
+                // the plot still shows both curves after the export
+                Assert.Equal(2, Ui.Get<ZedGraph.ZedGraphControl>(plot, "graph").GraphPane.CurveList.Count);
             }
             string[] lines = File.ReadAllLines(file);
             File.Delete(file);

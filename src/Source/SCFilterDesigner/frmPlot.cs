@@ -278,7 +278,6 @@ namespace SCFilterDesigner
 			if (streamWriter != null)
 			{
 				streamWriter.Close();
-				return;
 			}
 
 			if (props.ShowDig)
