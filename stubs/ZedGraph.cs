@@ -233,20 +233,21 @@ namespace ZedGraph
 			foreach (LineItem curve in CurveList)
 			{
 				Axis axis = AxisOf(curve);
-				List<PointF> run = new List<PointF>();
+				PointF? last = null;
 				using (Pen pen = new Pen(curve.color, 1.5f))
-					for (int i = 0; i <= curve.x.Length; i++)
+					for (int i = 0; i < curve.x.Length; i++)
 					{
-						double px = i < curve.x.Length ? chart.Left + XAxis.Fraction(curve.x[i]) * chart.Width : double.NaN;
-						double py = i < curve.x.Length ? chart.Bottom - axis.Fraction(curve.y[i]) * chart.Height : double.NaN;
-						if (!double.IsNaN(px) && !double.IsInfinity(px) && !double.IsNaN(py) && !double.IsInfinity(py))
-							run.Add(new PointF((float)px, (float)Math.Max(-1e5, Math.Min(1e5, py))));
-						else
+						double px = chart.Left + XAxis.Fraction(curve.x[i]) * chart.Width;
+						double py = chart.Bottom - axis.Fraction(curve.y[i]) * chart.Height;
+						if (double.IsNaN(px) || double.IsInfinity(px) || double.IsNaN(py) || double.IsInfinity(py))
 						{
-							if (run.Count > 1)
-								g.DrawLines(pen, run.ToArray());
-							run.Clear();
+							last = null;
+							continue;
 						}
+						PointF point = new PointF((float)px, (float)Math.Max(-1e5, Math.Min(1e5, py)));
+						if (last != null)
+							g.DrawLine(pen, last.Value, point);
+						last = point;
 					}
 			}
 			g.ResetClip();
