@@ -202,8 +202,27 @@ namespace ZedGraph
 		{
 			int h = font.Height;
 			bool y2 = Y2AxisList.Count > 0 && Y2Axis.IsVisible;
-			Rectangle chart = Rectangle.FromLTRB(bounds.Left + 2 * h + 45, bounds.Top + 2 * h + 10,
-				bounds.Right - (y2 ? 2 * h + 45 : 20), bounds.Bottom - 4 * h - 10);
+			int left = bounds.Left + 2 * h + 45;
+
+			// Legend: a short line in each curve's colour and its label, in rows at the bottom;
+			// an entry that does not fit in the width starts a new row
+			List<PointF> places = new List<PointF>();
+			float x = left, row = 0;
+			foreach (LineItem curve in CurveList)
+			{
+				float width = 34 + g.MeasureString(curve.label, font).Width;
+				if (x > left && x + width > bounds.Right)
+				{
+					x = left;
+					row++;
+				}
+				places.Add(new PointF(x, row));
+				x += width;
+			}
+			int rows = (int)row + 1;
+
+			Rectangle chart = Rectangle.FromLTRB(left, bounds.Top + 2 * h + 10,
+				bounds.Right - (y2 ? 2 * h + 45 : 20), bounds.Bottom - (3 + rows) * h - 10);
 			if (chart.Width <= 0 || chart.Height <= 0)
 				return;
 			StringFormat center = new StringFormat { Alignment = StringAlignment.Center };
@@ -252,15 +271,13 @@ namespace ZedGraph
 			}
 			g.ResetClip();
 
-			// Legend: a short line in each curve's colour and its label, in a row at the bottom
-			float x = chart.Left;
-			float y = bounds.Bottom - h - 5;
-			foreach (LineItem curve in CurveList)
+			for (int i = 0; i < CurveList.Count; i++)
 			{
-				using (Pen pen = new Pen(curve.color, 2))
+				x = places[i].X;
+				float y = bounds.Bottom - (rows - places[i].Y) * h - 5;
+				using (Pen pen = new Pen(CurveList[i].color, 2))
 					g.DrawLine(pen, x, y + h / 2, x + 20, y + h / 2);
-				g.DrawString(curve.label, font, Brushes.Black, x + 24, y);
-				x += 34 + g.MeasureString(curve.label, font).Width;
+				g.DrawString(CurveList[i].label, font, Brushes.Black, x + 24, y);
 			}
 		}
 

@@ -192,7 +192,21 @@ namespace SCFilterDesigner {
 		/// <returns>The group delay at the specified frequency</returns>
 		public override double GroupDelay(double f)
 		{
-			return 0;
+			double a = 2*Math.PI*f/fs;
+
+			double b = xDig[1]+xDig[2]*Math.Cos(a)+xDig[3]*Math.Cos(2*a);
+			double c = xDig[2]*Math.Sin(a)+xDig[3]*Math.Sin(2*a);
+			double d = xDig[4]+xDig[5]*Math.Cos(a)+xDig[6]*Math.Cos(2*a);
+			double e = xDig[5]*Math.Sin(a)+xDig[6]*Math.Sin(2*a);
+
+			// derivatives of b, c, d and e over a
+			double db = -xDig[2]*Math.Sin(a)-2*xDig[3]*Math.Sin(2*a);
+			double dc = xDig[2]*Math.Cos(a)+2*xDig[3]*Math.Cos(2*a);
+			double dd = -xDig[5]*Math.Sin(a)-2*xDig[6]*Math.Sin(2*a);
+			double de = xDig[5]*Math.Cos(a)+2*xDig[6]*Math.Cos(2*a);
+
+			// minus the derivative of the phase over a, divided by fs since a = 2*pi*f/fs
+			return ((d*de-e*dd)/(d*d+e*e)-(b*dc-c*db)/(b*b+c*c))/fs;
 		}
 
 		public override void Save (XmlTextWriter writer) {

@@ -56,6 +56,19 @@ namespace SCFilterDesigner.Tests
             Assert.Equal(2 * 2 / (2 * Math.PI * 1000), new FilterStage(0, 1000, 1000, 1000, 2, 1, FilterType.LowPass).GroupDelay(1000), 9);
         }
 
+        // the SC group delay is minus the slope of the SC phase over ω, positive for a low pass
+        [Fact]
+        public void SCGroupDelayIsTheSlopeOfItsPhase()
+        {
+            SCBiquad block = new SCBiquad(new FilterStage(0, 1000, 1000, 1000, 0.541, 1, FilterType.LowPass), 20000, QualityType.LowQ, "500f");
+            block.CalculateDigitalCoefficients();
+
+            Assert.Equal(0.295e-3, block.GroupDelay(100), 1e-6);
+            Assert.Equal(0.194e-3, block.GroupDelay(1000), 1e-6);
+            foreach (double f in new[] { 10, 1000, 5000 })
+                Assert.Equal((block.Phase(f - 0.01) - block.Phase(f + 0.01)) / (2 * Math.PI * 0.02), block.GroupDelay(f), 1e-9);
+        }
+
         [Fact]
         public void CapacitancesOfTheSCBlocks()
         {

@@ -154,6 +154,8 @@ namespace SCFilterDesigner.Tests
             Assert.Equal(0, rows[0][4], 1);
             Assert.Equal(-3, atFc[1], 0);
             Assert.Equal(-3, atFc[4], 0);
+            // well below Fc the SC group delay is the analog one
+            Assert.Equal(rows[0][3], rows[0][6], 1e-5);
         }
     }
 }
