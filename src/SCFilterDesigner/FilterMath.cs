@@ -69,7 +69,7 @@ namespace SCFilterDesigner {
 					case FilterCoeffType.CriticalDampening :
 						c = Math.Sqrt(Math.Pow(2,(double)1/order)-1);
 						// order is odd & i is odd
-						if (stageCount*2 > order && i==1) { a = 1/c; b=0; }
+						if (stageCount*2 > order && i==1) { a = c; b=0; }
 						// order is odd & i is even || order is even
 						else {
 							a = 2*c; 

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using System.ComponentModel;
 
 namespace SCFilterDesigner {
@@ -234,7 +235,7 @@ namespace SCFilterDesigner {
 			f = f/fc;
 
 			double w2 = FilterMath.Sqr(f);
-			return x[0]*Math.Sqrt(w2*FilterMath.Sqr(x[2])+FilterMath.Sqr(x[3]-x[1]*w2))/Math.Sqrt(w2*FilterMath.Sqr(x[5])+FilterMath.Sqr(x[6]-x[4]*w2));
+			return Math.Abs(x[0])*Math.Sqrt(w2*FilterMath.Sqr(x[2])+FilterMath.Sqr(x[3]-x[1]*w2))/Math.Sqrt(w2*FilterMath.Sqr(x[5])+FilterMath.Sqr(x[6]-x[4]*w2));
 		}
 
 		/// <summary>
@@ -247,7 +248,7 @@ namespace SCFilterDesigner {
 			f = f/fc;
 
 			double w2 = FilterMath.Sqr(f);
-			return (x[0]>0?0:-180)+ArcTan(f, w2, x[1], x[2], x[3])-ArcTan(f, w2, x[4], x[5], x[6]);
+			return (x[0]>0?0:-Math.PI)+ArcTan(f, w2, x[1], x[2], x[3])-ArcTan(f, w2, x[4], x[5], x[6]);
 		}
 
 		/// <summary>
@@ -416,12 +417,12 @@ namespace SCFilterDesigner {
 
 		protected void WriteStageData (XmlTextWriter writer) {
 			// write all the attributes
-			writer.WriteAttributeString("ao",ao.ToString());
-			writer.WriteAttributeString("fo",fo.ToString());
-			writer.WriteAttributeString("fc",fc.ToString());
-			writer.WriteAttributeString("fn",fn.ToString());
-			writer.WriteAttributeString("q",q.ToString());
-			writer.WriteAttributeString("qn",qn.ToString());
+			writer.WriteAttributeString("ao",ao.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("fo",fo.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("fc",fc.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("fn",fn.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("q",q.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("qn",qn.ToString(CultureInfo.InvariantCulture));
 			writer.WriteAttributeString("type",type.ToString());
 		}
 
@@ -442,12 +443,12 @@ namespace SCFilterDesigner {
 		}
 
 		protected void ReadStageData (XmlTextReader reader) {
-			double.TryParse(reader.GetAttribute("ao"),out ao);
-			double.TryParse(reader.GetAttribute("fo"),out fo);
-			double.TryParse(reader.GetAttribute("fc"),out fc);
-			double.TryParse(reader.GetAttribute("fn"),out fn);
-			double.TryParse(reader.GetAttribute("q"),out q);
-			double.TryParse(reader.GetAttribute("qn"),out qn);
+			double.TryParse(reader.GetAttribute("ao"),NumberStyles.Float,CultureInfo.InvariantCulture,out ao);
+			double.TryParse(reader.GetAttribute("fo"),NumberStyles.Float,CultureInfo.InvariantCulture,out fo);
+			double.TryParse(reader.GetAttribute("fc"),NumberStyles.Float,CultureInfo.InvariantCulture,out fc);
+			double.TryParse(reader.GetAttribute("fn"),NumberStyles.Float,CultureInfo.InvariantCulture,out fn);
+			double.TryParse(reader.GetAttribute("q"),NumberStyles.Float,CultureInfo.InvariantCulture,out q);
+			double.TryParse(reader.GetAttribute("qn"),NumberStyles.Float,CultureInfo.InvariantCulture,out qn);
 			type = (FilterType) Enum.Parse(type.GetType(),reader.GetAttribute("type"),true);
 			CalculateCoefficients();
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 
@@ -182,7 +183,7 @@ namespace SCFilterDesigner {
 			double d = xDig[4]+xDig[5]*Math.Cos(a)+xDig[6]*Math.Cos(2*a);
 			double e = xDig[5]*Math.Sin(a)+xDig[6]*Math.Sin(2*a);
 
-			return (xDig[0]>0?0:-180)+Math.Atan2(c, b)-Math.Atan2(e, d);
+			return (xDig[0]>0?0:-Math.PI)+Math.Atan2(c, b)-Math.Atan2(e, d);
 		}
 
 		/// <summary>
@@ -219,16 +220,16 @@ namespace SCFilterDesigner {
 
 		protected void WriteBlockData (XmlTextWriter writer) {
 			// write all the block's attributes
-			writer.WriteAttributeString("N",N.ToString());
-			writer.WriteAttributeString("fs",fs.ToString());
-			writer.WriteAttributeString("capUnit",capUnit.ToString());
-			writer.WriteAttributeString("capTotal",capTotal.ToString());
+			writer.WriteAttributeString("N",N.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("fs",fs.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("capUnit",capUnit.ToString(CultureInfo.InvariantCulture));
+			writer.WriteAttributeString("capTotal",capTotal.ToString(CultureInfo.InvariantCulture));
 			writer.WriteAttributeString("approx",approximation.ToString());
 
 			// for each capacitance factor a new element
 			for (int i=0; i < cap.Length; i++) {
 				writer.WriteStartElement("cap");
-				writer.WriteAttributeString("value",cap[i].ToString());
+				writer.WriteAttributeString("value",cap[i].ToString(CultureInfo.InvariantCulture));
 				writer.WriteEndElement();
 			}
 		}
@@ -248,10 +249,10 @@ namespace SCFilterDesigner {
 			string name = reader.Name;
 
 			// read all the block's attributes
-			double.TryParse(reader.GetAttribute("N"),out N);
-			double.TryParse(reader.GetAttribute("fs"),out fs);
-			double.TryParse(reader.GetAttribute("capUnit"),out capUnit);
-			double.TryParse(reader.GetAttribute("capTotal"),out capTotal);
+			double.TryParse(reader.GetAttribute("N"),NumberStyles.Float,CultureInfo.InvariantCulture,out N);
+			double.TryParse(reader.GetAttribute("fs"),NumberStyles.Float,CultureInfo.InvariantCulture,out fs);
+			double.TryParse(reader.GetAttribute("capUnit"),NumberStyles.Float,CultureInfo.InvariantCulture,out capUnit);
+			double.TryParse(reader.GetAttribute("capTotal"),NumberStyles.Float,CultureInfo.InvariantCulture,out capTotal);
 			if (reader.GetAttribute("approx") != null) approximation = (ApproxMethod) Enum.Parse(approximation.GetType(),reader.GetAttribute("approx"));
 			Collection<double> capCollection = new Collection<double>();
 			double myCap = 0;
@@ -263,7 +264,7 @@ namespace SCFilterDesigner {
 				reader.Read();
 				if (reader.IsStartElement()) {
 					if (reader.Name == "cap") {
-						double.TryParse(reader.GetAttribute("value"),out myCap);
+						double.TryParse(reader.GetAttribute("value"),NumberStyles.Float,CultureInfo.InvariantCulture,out myCap);
 						capCollection.Add(myCap);
 					}
 					else if (reader.Name == "desc") desc = reader.ReadString();

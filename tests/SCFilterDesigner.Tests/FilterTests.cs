@@ -8,12 +8,13 @@ namespace SCFilterDesigner.Tests
     public class FilterTests
     {
         // Fg and Q of each stage (Q NaN: 1st order), against the normalized tables
-        // (Butterworth; Chebychev I 1 dB poles 0.2895, 0.2342 ± j0.6119, 0.0895 ± j0.9901; critical damping a = 1.2872, b = 0.4142).
+        // (Butterworth; Chebychev I 1 dB poles 0.2895, 0.2342 ± j0.6119, 0.0895 ± j0.9901; critical damping a = 1.2872, b = 0.4142; order 3: all poles at 1/√(2^(1/3)-1) = 1.9615).
         [Theory]
         [InlineData(FilterType.LowPass, FilterCoeffType.Butterworth, 3, new[] { 1, double.NaN, 1, 1 })]
         [InlineData(FilterType.LowPass, FilterCoeffType.ChebychevI, 5, new[] { 0.2895, double.NaN, 0.6552, 1.3988, 0.9941, 5.5565 })]
         [InlineData(FilterType.LowPass, FilterCoeffType.CriticalDampening, 2, new[] { 1.5538, 0.5 })]
         [InlineData(FilterType.HighPass, FilterCoeffType.CriticalDampening, 2, new[] { 0.6436, 0.5 })]
+        [InlineData(FilterType.LowPass, FilterCoeffType.CriticalDampening, 3, new[] { 1.9615, double.NaN, 1.9615, 0.5 })]
         [InlineData(FilterType.HighPass, FilterCoeffType.ChebychevI, 3, new[] { 1.0 / 0.4942, double.NaN, 1 / 0.9971, 2.0177 })]
         // band pass and notch of order 2 from the 1st-order prototype (pole 1/ε = 1.9652), bandwidth 0.1: Q = 1/(0.1 a) and 0.1/a
         [InlineData(FilterType.BandPass, FilterCoeffType.ChebychevI, 2, new[] { 1, 1 / (0.1 * 1.9652) })]
@@ -39,6 +40,7 @@ namespace SCFilterDesigner.Tests
         [InlineData(FilterType.BandPass, 1, 0)]
         [InlineData(FilterType.LowPass1, 0.7071, -45)]
         [InlineData(FilterType.HighPass1, 0.7071, 45)]
+        [InlineData(FilterType.AllPass1, 1, -90)]
         public void GainAndPhaseAtThePoleFrequency(FilterType type, double gain, double degrees)
         {
             FilterStage stage = new FilterStage(0, 1000, 1000, 1000, Math.Sqrt(0.5), 1, type);
@@ -82,6 +84,10 @@ namespace SCFilterDesigner.Tests
             double[] lowQ = { wt, wt, 0, 0, wt, wt / 2 };
             Assert.Equal(Round(highQ), Round(new SCBiquad(lowPass, 20000, QualityType.HighQ, "500f").Cap));
             Assert.Equal(Round(lowQ), Round(new SCBiquad(lowPass, 20000, QualityType.LowQ, "500f").Cap));
+
+            // high Q: each sum is divided by the least capacitor in it (an all pass has C2 = -1, which is not in the second sum)
+            SCBiquad allPass = new SCBiquad(new FilterStage(0, 1000, 1000, 1000, 0.5, 1, FilterType.AllPass), 20000, QualityType.HighQ, "500f");
+            Assert.Equal(((2 + wt) / wt + (3 + 3 * wt) / wt) * 500e-15, allPass.CapTotal, 1e-24);
         }
 
         static double[] Round(double[] values)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -102,7 +103,11 @@ namespace SCFilterDesigner.Tests
                 Ui.Get<ListBox>(scDesign, "lbStageList").SelectedIndex = 1;
                 Ui.Call(scDesign, "toggleBiquad2ndOrderFilterToolStripMenuItem_Click", null, EventArgs.Empty);
                 saved = scDesign.GetStages();
+                // saved where the decimal separator is a comma, opened where it is a point
+                CultureInfo culture = CultureInfo.CurrentCulture;
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
                 Ui.Call(main, "SaveDesign", file);
+                CultureInfo.CurrentCulture = culture;
             }
             using (frmMain main = Ui.StartMain())
             {

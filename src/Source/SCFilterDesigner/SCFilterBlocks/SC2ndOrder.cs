@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Windows.Forms;
 using System.ComponentModel;
 
@@ -137,7 +138,7 @@ namespace SCFilterDesigner
 		{
 			writer.WriteStartElement(SC2ndOrder.XmlTag);
 
-			writer.WriteAttributeString("capfactor", capFactor.ToString());
+			writer.WriteAttributeString("capfactor", capFactor.ToString(CultureInfo.InvariantCulture));
 
 			WriteStageData(writer);
 			WriteBlockData(writer);
@@ -151,7 +152,7 @@ namespace SCFilterDesigner
 		{
 			try
 			{
-				Double.TryParse(reader.GetAttribute("capfactor"), out capFactor);
+				Double.TryParse(reader.GetAttribute("capfactor"), NumberStyles.Float, CultureInfo.InvariantCulture, out capFactor);
 				ReadStageData(reader);
 				ReadBlockData(reader);
 			}

@@ -184,7 +184,7 @@ namespace SCFilterDesigner
                     // denumerator
                     csum2 = (1 + cap[0] + cap[1] + cap[3] + cap[4]);
 
-                    min = Math.Min(GetCap(cap[0]), Math.Min(GetCap(cap[1]), Math.Min(GetCap(cap[2]), GetCap(cap[3]))));
+                    min = Math.Min(GetCap(cap[0]), Math.Min(GetCap(cap[1]), Math.Min(GetCap(cap[3]), GetCap(cap[4]))));
                     if (min != 0.0) csum2 /= min;
 
                     capTotal = csum1 + csum2;
