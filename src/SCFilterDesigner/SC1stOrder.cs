@@ -117,7 +117,7 @@ namespace SCFilterDesigner
                     cap[0] = x[0] * x[2];
                     cap[1] = x[6] * wt;
 
-                    capTotal = ((double)1.0) + cap[0] + cap[1];
+                    capTotal = 1.0 + cap[0] + cap[1];
 
                     min = Math.Min(GetCap(cap[0]), GetCap(cap[1]));
 

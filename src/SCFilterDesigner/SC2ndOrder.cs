@@ -18,7 +18,7 @@ namespace SCFilterDesigner
 				throw new Exception("LowPass Creation Error: Filter creation was unsuccessful!");
 			if (order != 2)
 				throw new Exception("LowPass Creation Error: Order must be 2!");
-			if (type != SCFilterDesigner.FilterType.LowPass)
+			if (type != FilterType.LowPass)
 				throw new Exception("LowPass Creation Error: No LowPass type selected!");
 
 			this.fs = fs;
@@ -72,7 +72,7 @@ namespace SCFilterDesigner
 			double[] xFilter = new double[7];
 			double w0T = 2 * Math.PI * fc / fs;
 
-			if (approximation == 0)
+			if (approximation == ApproxMethod.Bilinear)
 			{
 				xFilter[0] = 1;
 				xFilter[1] = 0;
