@@ -204,8 +204,8 @@ namespace SCFilterDesigner
 			double[] f = new double[props.Points];
 			double[] phia = new double[props.Points];
 			double[] gda = new double[props.Points];
-			double[] yi = new double[props.Points];
-			double[] yq = new double[props.Points];
+			double[] gaina = new double[props.Points];
+			double[] gaind = new double[props.Points];
 			double[] phid = new double[props.Points];
 			double[] gdd = new double[props.Points];
 			double delta = (props.FMaxProp - props.FMinProp) / props.Points;
@@ -235,20 +235,20 @@ namespace SCFilterDesigner
 				if (props.LogX)
 				{
 					// Get logarithmic data
-					f[i] = Math.Pow((props.FMaxProp / props.FMinProp), (double)i / (double)props.Points) * props.FMinProp;
+					f[i] = Math.Pow((props.FMaxProp / props.FMinProp), (double)i / props.Points) * props.FMinProp;
 				}
 				else 
 				// Get linear data
 				{
 					f[i] = i * delta + props.FMinProp;
 				}
-				yi[i] = 0;
-				yq[i] = 0;
+				gaina[i] = 0;
+				gaind[i] = 0;
 
 				foreach (FilterStage stage in listAna)
 				{
 					// Ao
-					yi[i] += 20 * Math.Log10(stage.Gain(f[i]));
+					gaina[i] += 20 * Math.Log10(stage.Gain(f[i]));
 					// Phase
 					phia[i] += (stage.Phase(f[i]) * 180 / Math.PI);
 					// Group delay
@@ -262,7 +262,7 @@ namespace SCFilterDesigner
 						sc.CalculateDigitalCoefficients();
 					}
 					// Ao
-					yq[i] += 20 * Math.Log10(sc.Gain(f[i]));
+					gaind[i] += 20 * Math.Log10(sc.Gain(f[i]));
 					// Phase
 					phid[i] += (sc.Phase(f[i]) * 180 / Math.PI);
 					// Group delay
@@ -272,7 +272,7 @@ namespace SCFilterDesigner
 				if (streamWriter != null)
 				{
 					streamWriter.WriteLine("{0};{1};{2};{3};{4};{5};{6}",
-						f[i], yi[i], phia[i], gda[i], yq[i], phid[i], gdd[i]);
+						f[i], gaina[i], phia[i], gda[i], gaind[i], phid[i], gdd[i]);
 				}
 			}
 			if (streamWriter != null)
@@ -281,9 +281,9 @@ namespace SCFilterDesigner
 			}
 
 			if (props.ShowDig)
-				item = pane.AddCurve("SC Gain", f, yq, Color.Red, SymbolType.XCross);
+				item = pane.AddCurve("SC Gain", f, gaind, Color.Red, SymbolType.XCross);
 			if (props.ShowAna)
-				item = pane.AddCurve("Analogue Gain", f, yi, Color.Blue, SymbolType.XCross);
+				item = pane.AddCurve("Analogue Gain", f, gaina, Color.Blue, SymbolType.XCross);
 
 			switch (props.Y2Type)
 			{

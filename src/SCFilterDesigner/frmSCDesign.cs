@@ -68,21 +68,21 @@ namespace SCFilterDesigner
 
             foreach (FilterStage f in stageList)
             {
-                SCBlock sc2;
+                SCBlock block;
                 if (f.Order == 1)
-                    sc2 = new SC1stOrder(f, prefFs, "500f");
+                    block = new SC1stOrder(f, prefFs, "500f");
                 else
                 {
-                    sc2 = new SCBiquad(f, prefFs, QualityType.HighQ, "500f");
-                    SCBiquad sc2_lowQ = new SCBiquad(f, prefFs, QualityType.LowQ, "500f");
-                    sc2.Approximation = ApproxMethod.EulerDelay;
-                    sc2_lowQ.Approximation = ApproxMethod.EulerDelay;
+                    block = new SCBiquad(f, prefFs, QualityType.HighQ, "500f");
+                    SCBiquad lowQBlock = new SCBiquad(f, prefFs, QualityType.LowQ, "500f");
+                    block.Approximation = ApproxMethod.EulerDelay;
+                    lowQBlock.Approximation = ApproxMethod.EulerDelay;
 
-                    if (sc2_lowQ.CapTotal < sc2.CapTotal)
-                        sc2 = sc2_lowQ;
+                    if (lowQBlock.CapTotal < block.CapTotal)
+                        block = lowQBlock;
                 }
-                scList.Add(sc2);
-                lbStageList.Items.Add(sc2);
+                scList.Add(block);
+                lbStageList.Items.Add(block);
             }
             if (scList.Count > 0)
                 lbStageList.SelectedIndex = 0;
@@ -128,12 +128,12 @@ namespace SCFilterDesigner
 
             if (block is SC2ndOrder)
             {
-                SCBiquad sc2 = new SCBiquad(block, block.Fs, QualityType.HighQ, "500f");
-                SCBiquad sc2_lowQ = new SCBiquad(block, block.Fs, QualityType.LowQ, "500f");
-                if (sc2_lowQ.CapTotal < sc2.CapTotal)
-                    sc2 = sc2_lowQ;
+                SCBiquad biquad = new SCBiquad(block, block.Fs, QualityType.HighQ, "500f");
+                SCBiquad lowQBiquad = new SCBiquad(block, block.Fs, QualityType.LowQ, "500f");
+                if (lowQBiquad.CapTotal < biquad.CapTotal)
+                    biquad = lowQBiquad;
 
-                lbStageList.Items[lbStageList.SelectedIndex]=sc2;
+                lbStageList.Items[lbStageList.SelectedIndex]=biquad;
             }
             else
                 lbStageList.Items[lbStageList.SelectedIndex]=new SC2ndOrder(block, block.Fs, "500f",1.0);
